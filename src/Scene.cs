@@ -48,8 +48,7 @@ namespace ChallengeEditor
             {
                 Wave wav = child as Wave;
                 waves.Add(wav);
-                // Numbers are assigned as waves are added, starting at 1, while childrenUpdated
-                // numbers from 0; the two schemes give different numbers for the same wave.
+                // Numbers are assigned as waves are added, starting at 1, as childrenUpdated does.
                 wav.setWaveNumber(waves.Count);
             }
             else if (child is Model)
@@ -73,7 +72,7 @@ namespace ChallengeEditor
         internal override void childrenUpdated()
         {
             waves.Clear();
-            int counter = 0;
+            int counter = 1;
             foreach (GenericSceneItem child in children)
             {
                 Wave wav = child as Wave;

@@ -174,5 +174,19 @@ namespace ChallengeEditor.Tests
             Assert.Equal("Spawn: 2x Orc_regular", Assert.IsType<Spawn>(wave.Nodes[0]).Text);
             Assert.Single(wave.children);
         }
+
+        [Fact]
+        public void WavesAreNumberedFromOneAfterDeleteAndMove()
+        {
+            Scene scene = new Scene();
+            GenericSceneItem first = scene.addNew("Wave");
+            scene.addNew("Wave");
+            GenericSceneItem last = scene.addNew("Wave");
+            scene.remove(first);
+            scene.moveChild(last, -1);
+            Wave[] waves = scene.Nodes.OfType<Wave>().ToArray();
+            Assert.Equal(new[] { "Wave 1", "Wave 2" }, waves.Select(w => w.Text));
+            Assert.Same(last, waves[0]);
+        }
     }
 }
