@@ -40,6 +40,8 @@ namespace ChallengeEditor
                 box.Multiline = true;
                 box.ScrollBars = ScrollBars.Both;
                 box.Dock = DockStyle.Fill;
+                // Tall enough for an element with a few children; the row takes the box's height.
+                box.Height = 300;
                 box.Text = sb.ToString();
                 panel.Controls.Add(box, 0, 0);
                 panel.SetColumnSpan(box, 2);
