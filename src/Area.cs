@@ -50,7 +50,7 @@ namespace ChallengeEditor
 
         internal override void Write(System.Text.StringBuilder sb, string indent)
         {
-            sb.AppendLine(indent + "<area>" + area + "</area>");
+            sb.AppendLine(indent + "<area>" + new XText(area) + "</area>");
         }
     }
 }

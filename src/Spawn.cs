@@ -310,9 +310,8 @@ namespace ChallengeEditor
 
         internal override void Write(System.Text.StringBuilder sb, string indent)
         {
-            // Type and count are inserted without XML escaping, so a typed type containing a quote
-            // or angle bracket lands in the output as is.
-            sb.AppendFormat(indent + "<spawn type=\"{0}\" nr=\"{1}\"/>", mobType, count);
+            // XAttribute escapes a typed type that holds a quote, ampersand or angle bracket.
+            sb.AppendFormat(indent + "<spawn {0} nr=\"{1}\"/>", new XAttribute("type", mobType), count);
             sb.AppendLine();
         }
     }

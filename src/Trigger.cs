@@ -166,7 +166,8 @@ namespace ChallengeEditor
         }
         internal override void writeFormattedXmlAttributes(StringBuilder output)
         {
-            output.Append(" id=\"" + id + "\"");
+            // XAttribute gives id="value" with the value escaped.
+            output.Append(" " + new XAttribute("id", id));
             // bool.ToString gives "True" or "False", so it is lowercased to match what
             // Boolean.Parse reads on load.
             output.Append(" repeat=\"" + repeat.ToString().ToLower() + "\"");
