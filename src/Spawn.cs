@@ -256,7 +256,7 @@ namespace ChallengeEditor
                 panel.Controls.Add(box, 1, 1);
                 // Both picking from the list and typing raise TextChanged, so either way the type
                 // is updated.
-                box.TextChanged += areaChanged;
+                box.TextChanged += mobTypeChanged;
             }
         }
 
@@ -285,7 +285,7 @@ namespace ChallengeEditor
         }
 
 
-        private void areaChanged(object source, EventArgs args)
+        private void mobTypeChanged(object source, EventArgs args)
         {
             mobType = (source as ComboBox).Text;
             setText();
