@@ -55,10 +55,10 @@ namespace ChallengeEditor
             this.panel = panel;
             panel.Controls.Clear();
             {
-                Button box = new Button();
-                box.Text = "Reset";
-                box.Click += reset;
-                panel.Controls.Add(box, 0, 0);
+                Button button = new Button();
+                button.Text = "Reset";
+                button.Click += reset;
+                panel.Controls.Add(button, 0, 0);
             }
             {
                 CheckBox box = new CheckBox();
